@@ -57,7 +57,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A blank, nameable picture.
+    /// A blank picture.
     /// </summary>
     public class Texture : Object
     {

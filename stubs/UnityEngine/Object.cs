@@ -41,6 +41,7 @@ namespace UnityEngine
             var clone = new GameObject(original.name);
             clone.tag = original.tag;
             clone.transform.position = original.transform.position;
+            // The first component is the object's own Transform, which the clone already has.
             foreach (var component in original.components.Skip(1))
             {
                 component.CopyTo(clone);
