@@ -14,6 +14,7 @@ public class SceneryTests
         Assert.Equal(new[] { Color.gray, Color.yellow, Color.green, Color.blue, Color.red },
                      new[] { PowerUp.None, PowerUp.Life, PowerUp.Slow, PowerUp.Invisible, PowerUp.Fast }.Select(powerUp => colours[powerUp]));
         var lanes = Game.FindAll<LaneController>();
+        Game.Type("wait 0.02");
         var drawn = lanes.Select(lane => lane.CurrentPowerUp).ToList();
         for (var second = 0; second < 90; second++)
         {

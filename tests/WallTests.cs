@@ -35,6 +35,11 @@ public class WallTests
                     Assert.Equal(Game.Shown(figure.FigureShape, player.PlayerShape), Game.Sprite(figure));
                 });
             }
+            // From the sixth wall on, the level has fewer shapes than lanes.
+            if (seen.Count == 5)
+            {
+                level.AvailableShapes.Remove(Shape.Triangle);
+            }
             Assert.All(Game.FindAll<WallController>(), wall => Assert.InRange(wall.transform.position.x, -11.1f, level.WallSpawnPoint.x));
             return walls.Count == level.LevelLength && level.VisibleWalls.Count == 0;
         }, 150);

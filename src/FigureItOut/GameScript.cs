@@ -10,7 +10,7 @@ namespace FigureItOut
         public Level CurrentLevel;
         public Dictionary<PowerUp, Color> PowerUpColors;
 
-        void Start()
+        void Awake()
         {
             Lanes = new List<float>();
             // Lane heights, top to bottom. Level spawns pickups anywhere between the lowest and

@@ -8,7 +8,7 @@ namespace FigureItOut
         private PowerUp currentPowerUp;
         /// <summary>
         /// Setting this recolours the lane. It needs gameScript and a filled PowerUpColors, so it
-        /// only works after this Start and GameScript.Start.
+        /// only works after this Start and GameScript.Awake.
         /// </summary>
         public PowerUp CurrentPowerUp
         {

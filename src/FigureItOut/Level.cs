@@ -103,6 +103,8 @@ namespace FigureItOut
 
         public IEnumerator SpawnPowerUps()
         {
+            // The lanes may start after this Level, so the first power-up waits for the next frame.
+            yield return null;
             if (lanes == null)
                 lanes = FindObjectsOfType<LaneController>();
 

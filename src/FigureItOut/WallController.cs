@@ -57,7 +57,7 @@ namespace FigureItOut
                 var listLevShapes = new List<Shape>(currentLevel.AvailableShapes);
                 for (int i = 0; i < gameScript.Lanes.Count; i++)
                 {
-                    if (random.NextDouble() < 0.92)
+                    if (random.NextDouble() < 0.92 && listLevShapes.Count > 0)
                     {
                         var index = random.Next(0, listLevShapes.Count);
                         AllShapes [playerShape].Add(listLevShapes[index]);

@@ -132,13 +132,18 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame in the engine's order: Start, Update, coroutines, triggers, OnGUI, then the
-        /// destroys and a pending LoadLevel.
+        /// One frame in the engine's order: Awake, Start, Update, coroutines, triggers, OnGUI, then
+        /// the destroys and a pending LoadLevel.
         /// </summary>
         private static void Frame()
         {
             frame++;
             var behaviours = Objects.SelectMany(gameObject => gameObject.components.OfType<MonoBehaviour>()).ToList();
+            foreach (var behaviour in behaviours.Where(behaviour => !behaviour.awoken))
+            {
+                behaviour.awoken = true;
+                behaviour.Send("Awake");
+            }
             foreach (var behaviour in behaviours.Where(behaviour => !behaviour.started))
             {
                 behaviour.started = true;
