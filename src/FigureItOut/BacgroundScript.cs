@@ -40,7 +40,6 @@ namespace FigureItOut
 
         public IEnumerator SpawnClouds()
         {
-            var player = FindObjectOfType<PlayerController>();
             SpawnCloud();
             SpawnCloud();
             SpawnCloud();

@@ -71,9 +71,6 @@ namespace FigureItOut
 
         public IEnumerator SpawnWalls()
         {
-            var player = FindObjectOfType<PlayerController>();
-            
-
             while (spawnedWalls != LevelLength)
             {
                 // Checked every frame. The next wall spawns once the newest one is

@@ -167,13 +167,13 @@ namespace FigureItOut
                 var values = Enum.GetNames(typeof(Shape));
                 foreach (string v in values)
                 {
-                    if (!level.AvailableShapes.Contains((Shape)((int)Enum.Parse(typeof(Shape), v))))
+                    if (!level.AvailableShapes.Contains((Shape)Enum.Parse(typeof(Shape), v)))
                     {
                         continue;
                     }
                     if (Input.GetButtonUp(v))
                     {
-                        ChangeShape((Shape)((int)Enum.Parse(typeof(Shape), v)));
+                        ChangeShape((Shape)Enum.Parse(typeof(Shape), v));
                         break;
                     }
                 }
@@ -221,7 +221,7 @@ namespace FigureItOut
                 else if (spriteName == "yea")
                 {
                     var clip = Resources.Load("yea") as AudioClip;
-                    var src = base.gameObject.GetComponent<AudioSource>();
+                    var src = gameObject.GetComponent<AudioSource>();
                     src.clip = clip;
                     src.Play();
                 }
@@ -278,7 +278,7 @@ namespace FigureItOut
             {
                 clip = Resources.Load(PlayerShape.ToString() + "3") as AudioClip;
             }
-            var src = base.gameObject.GetComponent<AudioSource>();
+            var src = gameObject.GetComponent<AudioSource>();
             src.clip = clip;
             src.Play();
             Lives--;

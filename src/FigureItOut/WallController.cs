@@ -163,7 +163,6 @@ namespace FigureItOut
             children.ForEach(child =>
             {
                 Destroy(child);
-                return;
             });
         }
 
