@@ -12,7 +12,7 @@ namespace FigureItOut
     public class BacgroundScript : MonoBehaviour
     {
         public CloudController Prefab;
-        private int spawnedWalls = 0;
+        private int spawnedClouds = 0;
         public float WallSpawnDistance = 4f;
         public float WallSpeed = 5f;
         public float WallSpeedMax = 15f;
@@ -43,7 +43,7 @@ namespace FigureItOut
             SpawnCloud();
             SpawnCloud();
             SpawnCloud();
-            spawnedWalls += 3;
+            spawnedClouds += 3;
 
             // After the first three clouds, this adds at most one every 1.5 s, and only while
             // fewer than six are live.
@@ -52,7 +52,7 @@ namespace FigureItOut
                 if (VisibleClouds.Count < 6)
                 {
                     SpawnCloud();
-                    spawnedWalls++;
+                    spawnedClouds++;
                 }
                 yield return new WaitForSeconds(1.5f);
             }
@@ -68,16 +68,16 @@ namespace FigureItOut
             // The int overload excludes 2, so each side has even odds. True spawns at the right
             // edge and moves left.
             var side = UnityEngine.Random.Range(0, 2) < 1;
-            var lineController = UnityEngine.Random.Range(camera.ScreenExtents.yMin, camera.ScreenExtents.yMax);
-            var wall = Instantiate(Prefab,
-                                   (side ? WallSpawnPointRight : WallSpawnPointLeft) + new Vector3(0, lineController, 0),
-                                   Quaternion.identity) as CloudController;
-            wall.Direction = side ? Vector3.left : Vector3.right;
-            wall.HorizontalSpeed = speed;
-            var spr = wall.GetComponent<tk2dSprite>();
+            var height = UnityEngine.Random.Range(camera.ScreenExtents.yMin, camera.ScreenExtents.yMax);
+            var cloud = Instantiate(Prefab,
+                                    (side ? WallSpawnPointRight : WallSpawnPointLeft) + new Vector3(0, height, 0),
+                                    Quaternion.identity) as CloudController;
+            cloud.Direction = side ? Vector3.left : Vector3.right;
+            cloud.HorizontalSpeed = speed;
+            var spr = cloud.GetComponent<tk2dSprite>();
             // These names must exist in the prefab's sprite collection.
             spr.SetSprite(clouds[UnityEngine.Random.Range(0, clouds.Length)]);
-            VisibleClouds.Add(wall);
+            VisibleClouds.Add(cloud);
         }
     }
 }

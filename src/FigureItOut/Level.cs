@@ -53,9 +53,9 @@ namespace FigureItOut
         {
             // This is the float overload, so pickups can land anywhere between the outer lanes,
             // not only on a lane.
-            var lineController = UnityEngine.Random.Range(gameScript.Lanes.Min(), gameScript.Lanes.Max());
+            var height = UnityEngine.Random.Range(gameScript.Lanes.Min(), gameScript.Lanes.Max());
             var power = Instantiate(PowerPrefab,
-                                   WallSpawnPoint + new Vector3(0, lineController, 0),
+                                   WallSpawnPoint + new Vector3(0, height, 0),
                                    Quaternion.identity) as SinglePowerUpController;
             power.Direction = Vector3.left;
             // Pickups keep this speed, since ChangeSpeed only updates VisibleWalls.

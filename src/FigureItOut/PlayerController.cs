@@ -238,9 +238,9 @@ namespace FigureItOut
                 wallCount += 1;
                 if ((wallCount % 5) == 0)
                 {
-                    var aa = FindObjectsOfType<Transform>().First(item => item.name == "Flash");
-                    aa.renderer.enabled = true;
-                    StartCoroutine(ElemTimeout(aa, 0.05f));
+                    var flash = FindObjectsOfType<Transform>().First(item => item.name == "Flash");
+                    flash.renderer.enabled = true;
+                    StartCoroutine(ElemTimeout(flash, 0.05f));
                     ChangeShape(level.AvailableShapes[UnityEngine.Random.Range(0, level.AvailableShapes.Count)]);
                 }
                 isOnWall = false;
@@ -353,9 +353,9 @@ namespace FigureItOut
             cameraScript.EnableMindfuck = false;
         }
 
-        private void DisplayPowerUpLabel(PowerUp shape)
+        private void DisplayPowerUpLabel(PowerUp powerUp)
         {
-            powerUpLabel.text = System.Enum.GetName(typeof(PowerUp), shape);
+            powerUpLabel.text = System.Enum.GetName(typeof(PowerUp), powerUp);
             powerUpLabel.enabled = true;
             StartCoroutine(PowerUpLabelTimeout());
         }
