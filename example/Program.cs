@@ -32,9 +32,6 @@ public static class Program
         menu.startStyle = new GUIStyle { name = "start" };
     }
 
-    /// <summary>
-    /// Start runs in creation order: GameScript before the lanes, the lanes before Level.
-    /// </summary>
     private static void BuildGame()
     {
         var camera = new GameObject("Main Camera");
